@@ -4,7 +4,9 @@ using System.Collections;
 using System.IO;
 using GDataDB2;
 using UnityEngine.Advertisements;
+using GoogleMobileAds.Api;
 using System.Collections.Generic;
+using SOLRADEX;
 
 public class AD_CPI_CDN : MonoBehaviour
 {
@@ -93,7 +95,7 @@ public class AD_CPI_CDN : MonoBehaviour
         DatabaseClient dbClient = new DatabaseClient(RefreshToken, AccessToken);
         string fileId = string.Empty;
 
-        IDatabase database = dbClient.GetDatabase(spreadsheet, out fileId);
+        IDatabase database = dbClient.GetDatabase(spreadsheet, ref fileId);
 
         // A missing worksheet is created empty, so Load then produces empty tables.
         ITable<adcpiData> myTable = database.GetTable<adcpiData>(worksheet) ??
@@ -323,28 +325,42 @@ public class AD_CPI_CDN : MonoBehaviour
             // -1, which counts as ready at once.
             unityadstimer = getAdvertiserLoopTime(tablenumber);
             Debug.Log(unityadstimer);
-            if (activity == null)
-            {
-                activity = new AndroidJavaClass("ad.cpi.cdn.adcpicdn");
-            }
-            activity.CallStatic("makeToast", getAdvertiserReard(tablenumber) + " " + CTransLateSystemManager.Instance.getTransLation("popup_0040") + CTransLateSystemManager.Instance.getTransLation("popup_0009"));
-            // Reward types are 1 for gold, 2 for dia and 3 for tickets. Any other type grants
-            // nothing, but player data is still written.
-            if (getAdvertiserReardType(tablenumber) == 1)
-            {
-                CPlayerData.Instance.gold += getAdvertiserReard(tablenumber);
-            }
-            else if (getAdvertiserReardType(tablenumber) == 2)
-            {
-                CPlayerData.Instance.dia += getAdvertiserReard(tablenumber);
-            }
-            else if (getAdvertiserReardType(tablenumber) == 3)
-            {
-                CPlayerData.Instance.ticektcount += getAdvertiserReard(tablenumber);
-            }
-
-            CGameSystemManager.Instance.writePlayerData();
+            giveAdReward();
         }
+    }
+
+    /// <summary>
+    /// AdMob's reward for the row in tablenumber: its cooldown starts, then it pays as Unity Ads does.
+    /// </summary>
+    public void OnAdmobRewarded(object sender, Reward reward)
+    {
+        admobtimer = getAdvertiserLoopTime(tablenumber);
+        giveAdReward();
+    }
+
+    void giveAdReward()
+    {
+        if (activity == null)
+        {
+            activity = new AndroidJavaClass("ad.cpi.cdn.adcpicdn");
+        }
+        activity.CallStatic("makeToast", getAdvertiserReard(tablenumber) + " " + CTransLateSystemManager.Instance.getTransLation("popup_0040") + CTransLateSystemManager.Instance.getTransLation("popup_0009"));
+        // Reward types are 1 for gold, 2 for dia and 3 for tickets. Any other type grants
+        // nothing, but player data is still written.
+        if (getAdvertiserReardType(tablenumber) == 1)
+        {
+            CPlayerData.Instance.gold += getAdvertiserReard(tablenumber);
+        }
+        else if (getAdvertiserReardType(tablenumber) == 2)
+        {
+            CPlayerData.Instance.dia += getAdvertiserReard(tablenumber);
+        }
+        else if (getAdvertiserReardType(tablenumber) == 3)
+        {
+            CPlayerData.Instance.ticektcount += getAdvertiserReard(tablenumber);
+        }
+
+        CGameSystemManager.Instance.writePlayerData();
     }
 
 
@@ -357,10 +373,10 @@ public class AD_CPI_CDN : MonoBehaviour
     {
         if (Advertisement.IsReady())
         {
-            Advertisement.Show(null, _ShowOpt);
-            // tablenumber is set after Show, and the result callback reads it to pick the reward
-            // row. Any other write to it before the callback fires changes which row pays out.
+            // tablenumber is set before Show, because the result callback reads it to pick the
+            // reward row.
             tablenumber = tablenum;
+            Advertisement.Show(null, _ShowOpt);
         }
     }
 

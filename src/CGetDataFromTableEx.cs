@@ -1,8 +1,8 @@
 using UnityEngine ;
 using UnityEngine.UI ;
 using JsonFx.Json;
+using GoogleMobileAds.Api;
 using System ;
-using Facebook.Unity;
 
 /// <summary>
 /// One row of the offers list. tableidx below the ad-table row count selects a video-ad row; at or
@@ -150,9 +150,15 @@ public class CGetDataFromTableEx : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Click handler for admob rows; its body is empty.
+	/// Click handler for admob rows: shows this row's AdMob rewarded video, which AD_CPI_CDN rewards.
 	/// </summary>
 	public void showAds()
 	{
+		AD_CPI_CDN.Instance.setTableNumber(tableidx);
+		RewardBasedVideoAd ad = RewardBasedVideoAd.Instance;
+		ad.OnAdRewarded -= AD_CPI_CDN.Instance.OnAdmobRewarded;
+		ad.OnAdRewarded += AD_CPI_CDN.Instance.OnAdmobRewarded;
+		ad.LoadAd(new AdRequest.Builder().Build(), AD_CPI_CDN.Instance.getAdvertiserID(tableidx));
+		ad.Show();
 	}
 }

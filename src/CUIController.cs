@@ -26,6 +26,8 @@ public class CUIController: MonoBehaviour {
 	private int state = 0;
 
 	public GameObject[] initbuttons;
+	// Time server of GetNetworkTime.
+	public string ntpServer = "time.windows.com";
 
 	// Use this for initialization
 	void Start () {
@@ -106,9 +108,6 @@ public class CUIController: MonoBehaviour {
 	/// </summary>
 	public System.DateTime GetNetworkTime()
 	{
-		//default Windows time server
-		const string ntpServer = "time.windows.com";
-		
 		// NTP message size
 		var ntpData = new byte[48];
 		

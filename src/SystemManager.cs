@@ -371,6 +371,37 @@ public struct CPIContent
 }
 
 /// <summary>
+/// One video-ad offer row: ads names the network ("unityad" or "admob"), idx its game or ad unit
+/// id, time the cooldown in seconds after a reward.
+/// </summary>
+[System.Serializable]
+public struct ADContent
+{
+    public string ads;
+    public string icon;
+    public string idx;
+    public int reward;
+    public int rewardtype;
+    public float time;
+    public string ko;
+    public string en;
+    public string ja;
+    public string cs;
+    public string ct;
+    public string de;
+    public string it;
+    public string es;
+    public string fr;
+    public string id;
+    public string pt;
+    public string vi;
+    public string tr;
+    public string th;
+    public string hi;
+    public string ru;
+}
+
+/// <summary>
 /// durationhour and value are ints here and in PrincessContent, but strings in PushContent.
 /// </summary>
 [System.Serializable]

@@ -51,6 +51,9 @@ public class UIManager : MonoBehaviour {
 
 	public static void UICamerainit()
 	{
+		// Shows the kept UI camera and runs the per-scene setup its Start skipped.
+		UICameraGame.SetActive(true);
+		UICameraGame.GetComponent<CUIController>().init();
 	}
 
 	public static void Removeaddobj ()

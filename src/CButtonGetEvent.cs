@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CButtonGetEvent : MonoBehaviour {
+	// True while the button is held.
+	public bool touched;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CPlayerController : MonoBehaviour {
+	// WeaponArea of the equipped weapon.
+	public Transform weapon;
+	public CCheckWeapontoMob weaponecollision;
+}
