@@ -57,7 +57,7 @@ public class AD_CPI_CDN : MonoBehaviour
 
     }
 
-    private void Start()
+    private IEnumerator Start()
     {
         // Empty tables before loading, so the index getters return their defaults instead of
         // reading stale serialized rows.
@@ -67,6 +67,8 @@ public class AD_CPI_CDN : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             getRuntimePackage();
+            // The name comes back by message on a later frame; Load needs it to skip this game.
+            yield return null;
         }
         Load();
     }

@@ -43,6 +43,9 @@ namespace UnityEngine
 			if (sceneBuilder != null) sceneBuilder(name);
 		}
 
+		/// <summary>The objects without a parent, oldest first.</summary>
+		public static List<GameObject> Roots() { return roots.ToList(); }
+
 		/// <summary>Runs an action at the start of the next frame (messages from native plug-ins).</summary>
 		public static void NextFrame(Action a) { nextFrame.Add(a); }
 
@@ -244,6 +247,7 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			if (v is Object && map.TryGetValue(v, out object n)) return n;
+			if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());
 			if (v is Array a)
 			{
 				Array copy = (Array)a.Clone();
