@@ -44,6 +44,7 @@ public static class Scenes
 		GameObject manager = Node(null, "UIManager");
 		manager.AddComponent<UIManager>().m_UICameraGame = BuildUI(prefabs.transform, "UICamera");
 		BuildPlayer();
+		BuildPopup();
 		if (scene == Main) BuildOffers();
 	}
 
@@ -231,9 +232,12 @@ public static class Scenes
 		town.pets = pets.transform;
 		gacha.townpet = town;
 		g.gameObject.SetActive(false);
+	}
 
+	/// <summary>The shared popup, waiting inactive.</summary>
+	static void BuildPopup()
+	{
 		GameObject popupParent = Node(null, "PublicPopup", false);
-		if (popupParent.transform.childCount > 0) return;
 		Transform pp = Node(popupParent.transform, "Popup", false).transform;
 		CPublicPopup popup = pp.gameObject.AddComponent<CPublicPopup>();
 		popup.text = Node(pp, "Text").AddComponent<Text>();
@@ -287,13 +291,13 @@ public static class Scenes
 		return clip;
 	}
 
-	/// <summary>The object at a '/' path under parent (a root when parent is null), made if missing.</summary>
+	/// <summary>The object at a '/' path under parent, made if missing; a new root when parent is null.</summary>
 	public static GameObject Node(Transform parent, string path, bool? active = null)
 	{
 		GameObject g = null;
 		foreach (string part in path.Split('/'))
 		{
-			Transform found = parent == null ? Root(part)?.transform : parent.Find(part);
+			Transform found = parent == null ? null : parent.Find(part);
 			g = found != null ? found.gameObject : new GameObject(part);
 			if (found == null && parent != null) g.transform.parent = parent;
 			parent = g.transform;

@@ -408,7 +408,7 @@ public class CUIPetGacha : MonoBehaviour {
 				string name=CTransLateSystemManager.Instance.getTransLation(CPrefabManager.Instance.userweapons[i].itemindex);
 				int shopprice=CPrefabManager.Instance.userweapons [i].price;
 				int maxstrengthcout=CPrefabManager.Instance.userweapons [i].maxstrength;
-				int atk=CPrefabManager.Instance.weapone[i].transform.FindChild("WeaponArea").GetComponent<CCheckWeapontoMob>().atk;
+				int atk=CPrefabManager.Instance.weapone[CPrefabManager.Instance.userweapons [i].tableindex].transform.FindChild("WeaponArea").GetComponent<CCheckWeapontoMob>().atk;
 				sprite_name = weapone.itemindex;
 				transform.FindChild ("gachapopup_weapon/Item").GetComponent<CUIPopupdatasetting> ().setDataGacha (CPrefabManager.Instance.userweapons [i]);
 

@@ -52,6 +52,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frameCount++;
+			time += step;
 			if (pending != null && pending.ready)
 			{
 				AsyncOperation op = pending;
@@ -71,7 +72,6 @@ namespace UnityEngine
 				if (Call(c, "Start") is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
 			}
 			foreach (Component c in Live()) if (c.started && c.Alive()) Call(c, "FixedUpdate");
-			time += step;
 			foreach (Component c in Live()) if (c.started && c.Alive()) Call(c, "Update");
 			foreach (Component c in Live()) if (c is Animation a && c.Alive()) a.Advance(step);
 			RunCoroutines(false);
