@@ -13,8 +13,10 @@ public static class Program
 		string data = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "game-example");
 		Directory.CreateDirectory(data);
 		PlayerPrefs.SetInt("tuto", 1);
+		UnityEngine.Random.InitState(1);
 		Scenes.Start(data);
-		Engine.Frame();
+		// The first frames: the scene starts, the device answers and the offers sheet loads.
+		for (int i = 0; i < 3; i++) Engine.Frame();
 		Console.WriteLine(Status());
 		string line;
 		while ((line = Console.ReadLine()) != null)
