@@ -59,7 +59,6 @@ namespace UnityEngine
 				pending = null;
 				foreach (GameObject g in roots.ToList())
 					if (!g.keep) g.Kill();
-				op.isDone = true;
 				LoadScene(op.scene);
 			}
 			List<Action> calls = nextFrame.ToList();
@@ -345,8 +344,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, null) { }
 
 		internal GameObject(string name, Transform parent)
@@ -480,7 +477,7 @@ namespace UnityEngine
 				.SelectMany(g => g.GetComponents<T>()).ToArray();
 		}
 
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 
 		internal void Kill()
 		{
@@ -494,7 +491,6 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -508,8 +504,6 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
