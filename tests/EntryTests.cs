@@ -183,30 +183,19 @@ public class ArenaTests : SceneTest
 	[Fact]
 	public void ArenaRefusesPlayersOverEachLimit()
 	{
-		Frames(1);
-		Player.gold = 10000001;
-		UI.enterArena();
-		Assert.True(Refused());
-		Player.gold = 1000;
-		Player.dia = 700;
-		UI.enterArena();
-		Assert.True(Refused());
-		Player.dia = 0;
-		Player.ticektcount = 1000;
-		UI.enterArena();
-		Assert.True(Refused());
-		Player.ticektcount = 0;
-		Player.playerHitPoint = 2500;
-		UI.enterArena();
-		Assert.True(Refused());
-		Player.playerHitPoint = 500;
-		Player.petMaxHitPoint = 1100;
-		UI.enterArena();
-		Assert.True(Refused());
-		Player.petMaxHitPoint = 300;
-		CPrefabManager.Instance.userpets.Add(new UserPet("Cat", "pet_cat", 30, 26));
-		UI.enterArena();
-		Assert.True(Refused());
+		System.Action[] overLimits = {
+			() => Player.gold = 10000001, () => Player.dia = 700, () => Player.ticektcount = 1000,
+			() => Player.playerHitPoint = 2500, () => Player.petMaxHitPoint = 1100,
+			() => CPrefabManager.Instance.userpets.Add(new UserPet("Cat", "pet_cat", 30, 26)) };
+		foreach (System.Action over in overLimits)
+		{
+			Restart();
+			Frames(1);
+			Player.gold = 1000;
+			over();
+			UI.enterArena();
+			Assert.True(Refused());
+		}
 	}
 
 	[Fact]
