@@ -314,7 +314,7 @@ namespace UnityEngine
 		/// <summary>Every loaded object of the type, inactive ones too.</summary>
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object
 		{
-			return Engine.roots.ToList().SelectMany(r => r.Tree()).SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
+			return Object.All(true).OfType<T>().ToArray();
 		}
 	}
 

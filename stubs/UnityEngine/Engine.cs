@@ -323,11 +323,12 @@ namespace UnityEngine
 			return All().OfType<T>().ToArray();
 		}
 
-		static IEnumerable<Component> All()
+		/// <summary>Live components of active objects, or of every object.</summary>
+		internal static IEnumerable<Component> All(bool includeInactive = false)
 		{
 			foreach (GameObject g in Engine.roots.ToList())
 				foreach (GameObject x in g.Tree())
-					if (x.activeInHierarchy)
+					if (includeInactive || x.activeInHierarchy)
 						foreach (Component c in x.components) if (!c.destroyed) yield return c;
 		}
 
