@@ -346,7 +346,7 @@ public class AD_CPI_CDN : MonoBehaviour
         {
             activity = new AndroidJavaClass("ad.cpi.cdn.adcpicdn");
         }
-        activity.CallStatic("makeToast", getAdvertiserReard(tablenumber) + " " + CTransLateSystemManager.Instance.getTransLation("popup_0040") + CTransLateSystemManager.Instance.getTransLation("popup_0009"));
+        activity.CallStatic("makeToast", getAdvertiserReard(tablenumber) + " " + CTransLateSystemManager.Instance.getTransLation(getAdvertiserReardType(tablenumber) == 2 ? "popup_0041" : getAdvertiserReardType(tablenumber) == 3 ? "popup_0065" : "popup_0040") + CTransLateSystemManager.Instance.getTransLation("popup_0009"));
         // Reward types are 1 for gold, 2 for dia and 3 for tickets. Any other type grants
         // nothing, but player data is still written.
         if (getAdvertiserReardType(tablenumber) == 1)

@@ -50,9 +50,8 @@ public class CGetDataFromTableEx : MonoBehaviour {
 				else
 				{
 					transform.FindChild("Button").GetComponent<Button>().interactable = AD_CPI_CDN.Instance.isUnityAdsReady();
-					// This assignment overwrites the readiness result just above, so only the
-					// cooldown decides interactability.
-					transform.FindChild("Button").GetComponent<Button>().interactable = AD_CPI_CDN.Instance.unityadscheckTimer();
+					// The button needs a ready ad and a finished cooldown.
+					transform.FindChild("Button").GetComponent<Button>().interactable &= AD_CPI_CDN.Instance.unityadscheckTimer();
 					if(!AD_CPI_CDN.Instance.unityadscheckTimer())
 					{
 						transform.FindChild ("Label/ButtonText").gameObject.SetActive(false);
@@ -87,6 +86,8 @@ public class CGetDataFromTableEx : MonoBehaviour {
 	void OnEnable()
 	{
 		if (prompt.Equals ("table")) {
+			// Listeners from an earlier enable go, so one click calls the offer once.
+			transform.FindChild ("Button").GetComponent<Button> ().onClick.RemoveAllListeners ();
 			if (tableidx < AD_CPI_CDN.Instance.ADTableFile.Table.Rows.Length) {
 				transform.FindChild ("Label/DesText").GetComponent<Text> ().text 		= AD_CPI_CDN.Instance.getAdvertiserDscription (CTransLateSystemManager.Instance.laniso,tableidx);
 				transform.FindChild ("Label/ButtonText").GetComponent<Text> ().text 	= AD_CPI_CDN.Instance.getAdvertiserReard (tableidx).ToString ();
@@ -107,8 +108,6 @@ public class CGetDataFromTableEx : MonoBehaviour {
 				Button b = transform.FindChild ("Button").GetComponent<Button> ();
 
 				if (AD_CPI_CDN.Instance.getAdvertiser (tableidx).Equals ("admob")) {
-					// AddListener runs on every enable, so re-enabling the row stacks extra
-					// handlers on the same button.
 					b.onClick.AddListener (() => {
 						showAds();
 					});

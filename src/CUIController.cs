@@ -103,8 +103,8 @@ public class CUIController: MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Blocking NTP query on the calling thread. Returns DateTime.MinValue only when the DNS lookup
-	/// fails; a receive timeout or socket error throws instead of returning.
+	/// Blocking NTP query on the calling thread. Returns DateTime.MinValue when the DNS lookup
+	/// fails, the receive times out or the socket fails.
 	/// </summary>
 	public System.DateTime GetNetworkTime()
 	{
@@ -128,15 +128,20 @@ public class CUIController: MonoBehaviour {
 		
 		using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
 		{
-			socket.Connect(ipEndPoint);
-			
-			//Stops code hang if NTP is blocked
-			socket.ReceiveTimeout = 3000;
-			
-			socket.Send(ntpData);
-			// The reply overwrites the same 48-byte buffer, so the timestamp read below comes from
-			// the server, not from the request.
-			socket.Receive(ntpData);
+			// An unreachable or silent server counts as no network time, as a failed lookup does.
+			try {
+				socket.Connect(ipEndPoint);
+				
+				//Stops code hang if NTP is blocked
+				socket.ReceiveTimeout = 3000;
+				
+				socket.Send(ntpData);
+				// The reply overwrites the same 48-byte buffer, so the timestamp read below comes from
+				// the server, not from the request.
+				socket.Receive(ntpData);
+			} catch (SocketException) {
+				return DateTime.MinValue;
+			}
 			socket.Close();
 		}
 		
@@ -233,10 +238,10 @@ public class CUIController: MonoBehaviour {
 		}
 		//Hp value
 		if (CPlayerData.Instance.playerPrevHitPoint != CPlayerData.Instance.playerHitPoint) {
-			// The back bar only drains, by hpoffset per frame. For example, max 500 gives hpoffset
-			// 5, so a 100 HP loss takes 20 frames to catch up.
+			// The back bar only drains, by hpoffset per frame, and stops at current HP. For example,
+			// max 500 gives hpoffset 5, so a 100 HP loss takes 20 frames to catch up.
 			if(CPlayerData.Instance.playerPrevHitPoint>CPlayerData.Instance.playerHitPoint){
-				CPlayerData.Instance.playerPrevHitPoint-=hpoffset;
+				CPlayerData.Instance.playerPrevHitPoint=Math.Max(CPlayerData.Instance.playerPrevHitPoint-hpoffset, CPlayerData.Instance.playerHitPoint);
 			}
 			
 			float _hp = (float)CPlayerData.Instance.playerPrevHitPoint / (float)CPlayerData.Instance.playerMaxHitPoint;
@@ -323,8 +328,8 @@ public class CUIController: MonoBehaviour {
 
 	public void missionStart(string scene){
 		System.DateTime time_now = transform.root.GetComponent<CUIController>().GetNetworkTime();
-		// Ticks <= 0 catches the DateTime.MinValue returned on DNS failure and shows the
-		// disconnect popup instead of starting.
+		// Ticks <= 0 catches the DateTime.MinValue returned when no network time can be had and
+		// shows the disconnect popup instead of starting.
 		if(time_now.Ticks <= 0){
 			CPublicPopup.Instance.setTextDissConnect();
 			return;
@@ -332,6 +337,10 @@ public class CUIController: MonoBehaviour {
 		string[] mtime = CGameSystemManager.Instance.CompetiveTableFile.Table.Rows[0].time.Split(new char[] { '/' });
 		System.DateTime time_now_ = transform.root.GetComponent<CUIController>().GetNetworkTime();
 		long time_now__ = time_now_.Ticks;
+		if(time_now__ <= 0){
+			CPublicPopup.Instance.setTextDissConnect();
+			return;
+		}
 		// Row 0 time is "year/month/day/hour" separated by '/', read as UTC with minutes and
 		// seconds zero. The mission closes once network time passes that hour. A missing field
 		// throws IndexOutOfRange, and a non-number throws FormatException.
@@ -404,10 +413,12 @@ public class CUIController: MonoBehaviour {
 		for(int i = 0 ; i < this.transform.FindChild("PopUpUI").childCount ; i ++){
 			if((transform.FindChild("PopUpUI").GetChild(i)).name.Equals("Popup_Item_L")){
 				(transform.FindChild("PopUpUI").GetChild(i)).gameObject.SetActive(true);
+				continue;
 			}
 			if((transform.FindChild("PopUpUI").GetChild(i)).name.Equals("Charge")){
 				(transform.FindChild("PopUpUI").GetChild(i)).gameObject.SetActive(true);
 				(transform.FindChild("PopUpUI").GetChild(i).GetChild(0)).gameObject.SetActive(false);
+				continue;
 			}
 			(transform.FindChild("PopUpUI").GetChild(i)).gameObject.SetActive(false);
 		}

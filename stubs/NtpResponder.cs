@@ -8,6 +8,8 @@ using System.Threading;
 public static class NtpResponder
 {
 	static UdpClient server;
+	/// <summary>While true, requests get no answer, as from a blocked or unreachable server.</summary>
+	public static volatile bool down;
 
 	/// <summary>Starts the responder once; later calls do nothing.</summary>
 	public static void Start()
@@ -23,7 +25,7 @@ public static class NtpResponder
 			{
 				IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
 				byte[] request = server.Receive(ref from);
-				if (request.Length < 48) continue;
+				if (request.Length < 48 || down) continue;
 				byte[] reply = new byte[48];
 				reply[0] = 0x1C;
 				TimeSpan since = DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);

@@ -152,7 +152,14 @@ public class MissionTests : SceneTest
 	[Fact]
 	public void MissionWithoutNetworkTimeTellsOfTheDisconnect()
 	{
+		// A name that no lookup finds, then a time server that never answers.
 		UI.ntpServer = new string('x', 300);
+		UI.missionStart("Mission1 Stage 1_0");
+		Assert.Equal("No network.", CPublicPopup.Instance.text.text);
+		Assert.Null(Player.nextlevelprogress);
+		CPublicPopup.Instance.text.text = "";
+		UI.ntpServer = "127.0.0.1";
+		NtpResponder.down = true;
 		UI.missionStart("Mission1 Stage 1_0");
 		Assert.Equal("No network.", CPublicPopup.Instance.text.text);
 		Assert.Null(Player.nextlevelprogress);

@@ -12,6 +12,9 @@ public class OfferTests : SceneTest
 
 	static void Tap(int row) { Get<Button>("Offers/Content/Row" + row + "/Button").onClick.Invoke(); }
 
+	/// <summary>Closes and reopens the offers panel, which enables each row again.</summary>
+	static void Reopen() { Obj("Offers").SetActive(false); Obj("Offers").SetActive(true); }
+
 	static string Label(int row, string part) { return Get<Text>("Offers/Content/Row" + row + "/Label/" + part).text; }
 
 	[Fact]
@@ -46,6 +49,7 @@ public class OfferTests : SceneTest
 	[Fact]
 	public void UnityAdsRowPaysThenCoolsDown()
 	{
+		Reopen();
 		Tap(0);
 		Assert.Equal(100, Player.gold);
 		Frames(1);
@@ -76,10 +80,12 @@ public class OfferTests : SceneTest
 	[Fact]
 	public void AppInstallPaysOnceAndTheRowGoes()
 	{
+		Reopen();
 		Printed();
 		Tap(2);
 		Frames(1);
 		Assert.Contains("[open url] market://details?id=com.example.puzzle", Printed());
+		Assert.True(Obj("Offers/Content/Row2") != null);
 		Frames(100);
 		Assert.Equal(0, Player.dia);
 		AndroidDevice.installed.Add("com.example.puzzle");

@@ -21,6 +21,7 @@ public abstract class SceneTest : IDisposable
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("tuto", tuto);
 		AndroidDevice.installed.Clear();
+		NtpResponder.down = false;
 		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 		CGooglePlayController.Instance.mSaving = CGooglePlayController.Instance.isloading = false;
 		Restart();
