@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.IO;
-using GDataDB2;
+using GDataDB;
 using UnityEngine.Advertisements;
 using GoogleMobileAds.Api;
 using System.Collections.Generic;

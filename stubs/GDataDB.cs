@@ -1,4 +1,4 @@
-// Stand-in for the GDataDB2 Google Sheets client (GDataDB2.DatabaseClient, IDatabase and the
+// Stand-in for the GDataDB Google Sheets client (GDataDB.DatabaseClient, IDatabase and the
 // Google.GData.Client types it names). No spreadsheet server is reachable here: a spreadsheet is a
 // folder under the sheets folder and a worksheet is <worksheet>.csv in it, header row = the row
 // type's property names. The sheets folder is the GAME_SHEETS_DIR environment variable, else the
@@ -18,7 +18,7 @@ namespace Google.GData.Client
 	public class Query { }
 }
 
-namespace GDataDB2
+namespace GDataDB
 {
 	public interface IDatabase
 	{
@@ -26,7 +26,7 @@ namespace GDataDB2
 		ITable<T> GetTable<T>(string name) where T : new();
 	}
 
-	public class DatabaseClient : IDatabaseClient2
+	public class DatabaseClient : IDatabaseClient
 	{
 		public DatabaseClient(string refreshToken, string accessToken) { }
 

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Google.GData.Client;
 
-namespace GDataDB2
+namespace GDataDB
 {
-    public interface IDatabaseClient2
+    public interface IDatabaseClient
     {
         IService DocumentService { get; }
         IService SpreadsheetService { get; }
