@@ -405,10 +405,6 @@ public class CUIPetGacha : MonoBehaviour {
 		for (int i = 0; i < CPrefabManager.Instance.userweapons.Count; i++) {
 			if(CPrefabManager.Instance.userweapons[i].itemindex.Equals(weapone.itemindex))
 			{
-				string name=CTransLateSystemManager.Instance.getTransLation(CPrefabManager.Instance.userweapons[i].itemindex);
-				int shopprice=CPrefabManager.Instance.userweapons [i].price;
-				int maxstrengthcout=CPrefabManager.Instance.userweapons [i].maxstrength;
-				int atk=CPrefabManager.Instance.weapone[CPrefabManager.Instance.userweapons [i].tableindex].transform.FindChild("WeaponArea").GetComponent<CCheckWeapontoMob>().atk;
 				sprite_name = weapone.itemindex;
 				transform.FindChild ("gachapopup_weapon/Item").GetComponent<CUIPopupdatasetting> ().setDataGacha (CPrefabManager.Instance.userweapons [i]);
 
@@ -541,8 +537,7 @@ public class CUIPetGacha : MonoBehaviour {
 
 
 		GameObject NewWeapone=Instantiate(CPrefabManager.Instance.weapone[weapone.tableindex])as GameObject;
-		// The settings component is removed from the equipped copy only; the table prefab keeps it
-		// for the price read below.
+		// The settings component is removed from the equipped copy only; the table prefab keeps it.
 		Destroy (NewWeapone.GetComponent<CPrebfSettingData> ());
 		// The new weapon must sit under Body/Body/Weapon on the object named Player.
 		NewWeapone.transform.parent=weaponinfo.transform.FindChild("Body").FindChild("Body").FindChild("Weapon");
@@ -557,15 +552,9 @@ public class CUIPetGacha : MonoBehaviour {
 		CPrefabManager.Instance.default_weapone.transform.FindChild ("WeaponArea").GetComponent<CCheckWeapontoMob> ().atk=CGameSystemManager.Instance.getWeaponAttack(CPrefabManager.Instance.default_weapone.name);
 		CPrefabManager.Instance.default_w_idx = weapone.tableindex;
 		CPrefabManager.Instance.default_weapone = CPrefabManager.Instance.weapone [weapone.tableindex];
-		int price = int.Parse (CPrefabManager.Instance.default_weapone.GetComponent<CPrebfSettingData> ().price);
-		int atk = CPrefabManager.Instance.default_weapone.transform.FindChild ("WeaponArea").GetComponent <CCheckWeapontoMob>().atk;
 	
-		string name = weapone.name;
-		int shopprice = weapone.price;
-		int maxstrengthcout = weapone.maxstrength;
-		int atkk = weapone.atk;
 		// The newly equipped weapon joins the collection at strength 0.
-		CPrefabManager.Instance.userweapons.Add (new UserWeapon(name, weapone.itemindex,shopprice, maxstrengthcout,0,atkk,weapone.tableindex));
+		CPrefabManager.Instance.userweapons.Add (new UserWeapon(weapone.name, weapone.itemindex,weapone.price, weapone.maxstrength,0,weapone.atk,weapone.tableindex));
 
 		// Both skill buttons are hidden first, then one skillbullet shows Skill and two or more
 		// show Skill2 as well.
