@@ -103,9 +103,6 @@ public class AD_CPI_CDN : MonoBehaviour
         ITable<adcpiData> myTable = database.GetTable<adcpiData>(worksheet) ??
                                        database.CreateTable<adcpiData>(worksheet);
 
-        //temp 리스트
-        List<adcpiData> templist = new List<adcpiData>();
-
         List<ADContent> adlist = new List<ADContent>();
         List<CPIContent> cpilist = new List<CPIContent>();
 
