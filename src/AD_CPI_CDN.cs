@@ -95,9 +95,9 @@ public class AD_CPI_CDN : MonoBehaviour
     public void Load()
     {
         DatabaseClient dbClient = new DatabaseClient(RefreshToken, AccessToken);
-        string fileId = string.Empty;
+        string error = string.Empty;
 
-        IDatabase database = dbClient.GetDatabase(spreadsheet, ref fileId);
+        IDatabase database = dbClient.GetDatabase(spreadsheet, ref error);
 
         // A missing worksheet is created empty, so Load then produces empty tables.
         ITable<adcpiData> myTable = database.GetTable<adcpiData>(worksheet) ??
